@@ -654,6 +654,7 @@ public class Ace_InGameUiController : MonoBehaviour
     bool TouchToComplete;
     void AfterPreMissionCompleted()
     {
+        TouchToComplete = false;
         PreMissionComplete.SetActive(false);
         GameEndMenu.SetActive(false);
         blurScript.enabled = true;
@@ -698,7 +699,9 @@ public class Ace_InGameUiController : MonoBehaviour
     public int NumberOfMissiles = 100;
     void OnBulletHitCount(object obj, System.EventArgs args)
     {
-
+        BulletHitCount++;
+        HitCounttext.text = "" + BulletHitCount;
+        HitTextParent.SetActive(true);
     }
     void OnButtonDown(object obj , System.EventArgs args)
     {

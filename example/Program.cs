@@ -105,8 +105,8 @@ public static class Example
         if (words.Length == 0)
             return;
         object value = words.Length > 1 ? Parse(words[1].Trim()) : null;
-        AceButton button = UnityEngine.Object.FindObjectsOfType<AceButton>().FirstOrDefault(b => b.name == words[0]);
         FieldInfo field;
+        AceButton button;
         if ((field = typeof(AceEvents).GetField(words[0])) != null)
         {
             var handler = (EventHandler)field.GetValue(null);
@@ -115,7 +115,7 @@ public static class Example
         }
         else if ((field = typeof(GameController).GetField(words[0])) != null)
             field.SetValue(GameController.Static, Convert.ChangeType(value, field.FieldType, CultureInfo.InvariantCulture));
-        else if (button != null)
+        else if ((button = UnityEngine.Object.FindObjectsOfType<AceButton>().FirstOrDefault(b => b.name == words[0])) != null)
             button.OnClick();
         else if (words[0] == "click")
             Engine.PressKey(KeyCode.Mouse0);

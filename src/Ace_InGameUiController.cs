@@ -519,7 +519,7 @@ public class Ace_InGameUiController : MonoBehaviour
         if (tempScore < IngameScoreCount)
         {
             scoreIncrment = scoreIncrment + Time.deltaTime * 10;
-            tempScore = Mathf.Lerp(tempScore, (float)IngameScoreCount, CurveIncrement.Evaluate(scoreIncrment));
+            tempScore = Mathf.Lerp(tempScore, IngameScoreCount, CurveIncrement.Evaluate(scoreIncrment));
             // The displayed value only climbs toward the real total; if IngameScoreCount ever
             // dropped below tempScore, the text would stay where it is.
             if (ScoreText != null)
@@ -533,7 +533,7 @@ public class Ace_InGameUiController : MonoBehaviour
         if (tempcoincount < Coins)
         {
             coinsIncrment = coinsIncrment + Time.deltaTime * 10;
-            tempcoincount = Mathf.Lerp(tempcoincount, (float)Coins, CurveIncrement.Evaluate(coinsIncrment));
+            tempcoincount = Mathf.Lerp(tempcoincount, Coins, CurveIncrement.Evaluate(coinsIncrment));
             if (CoinsText != null)
             {
                 CoinsText.text = "" + Mathf.RoundToInt(tempcoincount);
